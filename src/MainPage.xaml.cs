@@ -27,6 +27,18 @@ namespace TileViewAutoResize
             tileView.AddHandler(Telerik.Windows.Controls.DragDrop.RadDragAndDropManager.DragInfoEvent, new EventHandler<Telerik.Windows.Controls.DragDrop.DragDropEventArgs>(OnDragInfo));
 
             tileColors = new System.Windows.Media.Color[5] { System.Windows.Media.Colors.Blue, System.Windows.Media.Colors.Cyan, System.Windows.Media.Colors.Gray, System.Windows.Media.Colors.Magenta, System.Windows.Media.Colors.Purple };
+
+            // The source panel gets a tile for each colour and one with a list, so there is something to drag.
+            foreach (var color in tileColors)
+            {
+                tileView.Items.Add(new RadTileViewItem() { Header = "Tile " + ++currentNewTileItemsCount, Content = new Rectangle() { Fill = new System.Windows.Media.SolidColorBrush(color) } });
+            }
+            var list = new ListBox();
+            foreach (var text in new[] { "One", "Two", "Three" })
+            {
+                list.Items.Add(new ListBoxItem() { Content = new TextBlock() { Text = text } });
+            }
+            tileView.Items.Add(new RadTileViewItem() { Header = "Tile " + ++currentNewTileItemsCount, Content = list });
         }
 
         private int currentNewTileItemsCount;

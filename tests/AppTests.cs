@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Windows;
+using System.Linq;
 using System.Windows.Controls;
+using System.Windows.Shapes;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
 using TileViewAutoResize;
@@ -32,7 +34,7 @@ public class AppTests
     public void StartShowsMainPageWithBothPanels()
     {
         Assert.Equal(2, ((Grid)((MainPage)app.RootVisual).Content).Children.Count);
-        Assert.NotSame(left, right);
+        Assert.Equal(6, left.Items.Count);
         Assert.Empty(right.Items);
     }
 
@@ -54,5 +56,42 @@ public class AppTests
         }
         Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application " + new NullReferenceException().Message, page.ToString());
         Assert.Empty(right.Items);
+    }
+
+    [Fact]
+    public void DropOnTheRightPanelAddsACopyAndHandsBackACue()
+    {
+        foreach (RadTileViewItem source in new[] { left.Items[0], left.Items[5] })
+        {
+            var cue = (RadTileViewItem)((ContentControl)Drag(source, right)).Content;
+            Assert.Equal((source.Header.ToString(), 200.0, 100.0), ((string)cue.Header, cue.Width, cue.Height));
+            var copy = (RadTileViewItem)right.Items.Last();
+            Assert.Same(source.Header, copy.Header);
+            Assert.NotSame(source.Content, copy.Content);
+            if (source.Content is Rectangle rectangle)
+            {
+                Assert.Same(rectangle.Fill, ((Rectangle)copy.Content).Fill);
+            }
+            else
+            {
+                var (from, to) = ((ListBox)source.Content, (ListBox)copy.Content);
+                Assert.Equal(Texts(from), Texts(to));
+                Assert.Empty(from.Items.Intersect(to.Items));
+            }
+        }
+        Assert.Equal(2, right.Items.Count);
+        Assert.Equal(6, left.Items.Count);
+    }
+
+    private static string[] Texts(ListBox list) => list.Items.Select(item => ((TextBlock)((ListBoxItem)item).Content).Text).ToArray();
+
+    [Fact]
+    public void TilesMoveOneWayOnly()
+    {
+        Drag((FrameworkElement)left.Items[0], left);
+        Assert.Empty(right.Items);
+        Drag((FrameworkElement)left.Items[0], right);
+        Assert.Null(Drag((FrameworkElement)right.Items[0], right));
+        Assert.Equal((6, 1), (left.Items.Count, right.Items.Count));
     }
 }
