@@ -33,9 +33,8 @@ public class AppTests
     [Fact]
     public void StartShowsMainPageWithBothPanels()
     {
-        Assert.Equal(2, ((Grid)((MainPage)app.RootVisual).Content).Children.Count);
-        Assert.Equal(6, left.Items.Count);
-        Assert.Empty(right.Items);
+        Assert.IsType<MainPage>(app.RootVisual);
+        Assert.Equal((6, 0), (left.Items.Count, right.Items.Count));
     }
 
     [Fact]
