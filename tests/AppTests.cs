@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Windows;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using Telerik.Windows.Controls;
